@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class CFX_Demo_RotateCamera : MonoBehaviour {
+	public static bool rotating = true;
+	public Transform rotationCenter;
+	public float speed = 30f;
+
+	void Update () {
+		// Static flag, so one toggle pauses every rotating camera at once.
+		if (rotating) transform.RotateAround(rotationCenter.position, Vector3.up, speed * Time.deltaTime);
+	}
+}
