@@ -238,7 +238,7 @@ public class BrirevioSDKDemo : MonoBehaviour
 
     private void IncreaseGolds(int num, String reason)
     {
-      
+        PlayerPrefs.SetInt("golds", PlayerPrefs.GetInt("golds", 0) + num);
     }
 
     public void ProductIdEndEdit(string productId)

@@ -75,7 +75,7 @@ public class HighScore : MonoBehaviour
 
     IEnumerator GetRequest(string url)
     {
-        using (UnityWebRequest www = UnityWebRequest.Get(url + publicCode))
+        using (UnityWebRequest www = UnityWebRequest.Get(url))
         {
             // Request and wait for the desired page.
             yield return www.SendWebRequest();

@@ -13,7 +13,7 @@ public class RockTotate : MonoBehaviour
         
     }
 
-    void fixedUpdate()
+    void FixedUpdate()
     {
         Move();
         if (transform.position.z < -2)
