@@ -55,6 +55,8 @@ public abstract class GameTest : IDisposable
         return c;
     }
 
+    protected static void Near(Vector3 expected, Vector3 actual) => Assert.InRange(Vector3.Distance(expected, actual), 0, 0.001f);
+
     protected static int Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
 
     protected static int FreePort()
