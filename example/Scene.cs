@@ -283,7 +283,12 @@ public class Scene
         highScore.playerNameInput = nameField;
     }
 
-    /// <summary>The visible UI texts, as "object name: text".</summary>
-    public IEnumerable<string> Screen() =>
-        Engine.Components<Text>().Where(t => t.enabled && t.text != "").Select(t => t.name + ": " + t.text);
+    /// <summary>What the screen shows: the visible UI texts, as "object name: text", then the rocks and enemies in flight.</summary>
+    public IEnumerable<string> Screen()
+    {
+        var seen = new[] { "Rock", "Enemy", "enemyLaser" }.Select(tag => (tag, all: GameObject.FindGameObjectsWithTag(tag))).Where(s => s.all.Length > 0)
+            .Select(s => s.all.Length + " " + s.tag + " (nearest z " + s.all.Min(g => g.transform.position.z).ToString("F0") + ")").ToList();
+        return Engine.Components<Text>().Where(t => t.enabled && t.text != "").Select(t => t.name + ": " + t.text)
+            .Concat(seen.Count > 0 ? new[] { "in view: " + string.Join(", ", seen) } : new string[0]);
+    }
 }
