@@ -17,7 +17,7 @@ namespace StandIn
         internal static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Coroutine> routines = new List<Coroutine>();
         static readonly Dictionary<Object, float> doomed = new Dictionary<Object, float>();
-        static readonly HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
+        static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
         static readonly Dictionary<(Type, string, int), MethodInfo> messages = new Dictionary<(Type, string, int), MethodInfo>();
         static bool loading;
 
@@ -247,19 +247,22 @@ namespace StandIn
 
         static IEnumerable<SphereCollider> Colliders() => Live().SelectMany(g => g.components.OfType<SphereCollider>()).Where(c => c.enabled).ToList();
 
+        // Sweeps along z, so colliders far apart on it (bolts that flew on) are not paired.
         static void PhysicsStep()
         {
-            var all = Colliders().ToArray();
+            var all = Colliders().Select(c => (c, at: c.transform.position)).OrderBy(e => e.at.z - e.c.radius).ToArray();
+            var touching = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Length; i++)
-                for (int j = i + 1; j < all.Length; j++)
+                for (int j = i + 1; j < all.Length && all[j].at.z - all[j].c.radius <= all[i].at.z + all[i].c.radius; j++)
                 {
-                    SphereCollider a = all[i], b = all[j];
-                    if (!a.gameObject.activeInHierarchy || !b.gameObject.activeInHierarchy) continue;
-                    if (Vector3.Distance(a.transform.position, b.transform.position) > a.radius + b.radius) { contacts.Remove((a, b)); continue; }
-                    if (!contacts.Add((a, b))) continue;
+                    var (a, b) = all[i].c.GetHashCode() < all[j].c.GetHashCode() ? (all[i].c, all[j].c) : (all[j].c, all[i].c);
+                    if (Vector3.Distance(all[i].at, all[j].at) > a.radius + b.radius || !a.gameObject.activeInHierarchy || !b.gameObject.activeInHierarchy) continue;
+                    touching.Add((a, b));
+                    if (contacts.Contains((a, b))) continue;
                     if (a.isTrigger || b.isTrigger) { SendAll(a.gameObject, "OnTriggerEnter", b); SendAll(b.gameObject, "OnTriggerEnter", a); }
                     else { SendAll(a.gameObject, "OnCollisionEnter", new Collision(b)); SendAll(b.gameObject, "OnCollisionEnter", new Collision(a)); }
                 }
+            contacts = touching;
         }
 
         static void SendAll(GameObject g, string message, object arg)
