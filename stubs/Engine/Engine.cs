@@ -281,7 +281,7 @@ namespace StandIn
                 if (toCentre.sqrMagnitude < r2 || along < 0 || off2 > r2) continue;
                 float distance = along - (float)Math.Sqrt(r2 - off2);
                 if (distance <= maxDistance && (hit.collider == null || distance < hit.distance))
-                    hit = new RaycastHit { collider = c, distance = distance, point = origin + d * distance };
+                    hit = new RaycastHit { collider = c, distance = distance };
             }
             return hit.collider != null;
         }

@@ -17,7 +17,7 @@ namespace UnityEngine
         public static float fixedDeltaTime => 0.02f;
     }
 
-    public enum KeyCode { None, Backspace, Tab, Return, Escape, Space, LeftArrow, RightArrow, UpArrow, DownArrow }
+    public enum KeyCode { None, Escape, Space }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public struct Touch
