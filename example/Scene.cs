@@ -140,7 +140,9 @@ public class Scene
         {
             mothership.guns[i] = Make("Gun" + (i + 1), rocks[6].transform, false);
             mothership.guns[i].transform.localPosition = new Vector3(4 * i - 2, -1, -3);
-            mothership.guns[i].AddComponent<MStrageting>().Laser = sphereBolt;
+            var gun = mothership.guns[i].AddComponent<MStrageting>();
+            gun.Laser = sphereBolt;
+            gun.t = 1.5f * i; // the second gun fires half a cycle later, so the two guns' bolts never meet
         }
 
         rocks[7] = Prefab("Mothership2", "Enemy", 5, true);

@@ -58,7 +58,7 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void MothershipGunsComeOnAtZ20AndEachBoltThatHitsScoresTwo()
+    public void MothershipGunsComeOnAtZ20EachSphereBoltCostsTenAndEachLaserBoltThatHitsScoresTwo()
     {
         Do("click skip");
         var mothership = Spawn("Mothership", Vector3.zero).GetComponent<MotherShipMove>();
@@ -71,6 +71,18 @@ public class EnemyTests : GameTest
         Frame();
         Assert.Equal(2, manager.score);
         Assert.Equal(0, Count("laserbolt"));
+
+        int health = manager.health, hits = 0;
+        for (int step = 0; step < 400; step++)
+        {
+            Frame();
+            if (manager.health == health) continue;
+            Assert.Equal(health - 10, manager.health);
+            health = manager.health;
+            hits++;
+        }
+        Assert.True(hits >= 2);
+        Assert.Empty(Engine.Errors);
 
         var other = Spawn("Mothership2", Vector3.zero);
         Frame();
