@@ -80,7 +80,7 @@ namespace StandIn
 
         internal static IEnumerable<GameObject> Live() => objects.Where(g => g.inScene && g.activeInHierarchy).ToList();
 
-        static IEnumerable<MonoBehaviour> Behaviours() => Live().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+        static IEnumerable<MonoBehaviour> Behaviours() => Components<MonoBehaviour>().ToList();
 
         static bool Running(MonoBehaviour m) => !m.destroyed && m.enabled && m.gameObject.activeInHierarchy;
 
@@ -245,7 +245,7 @@ namespace StandIn
 
         // ----------------------- physics ------------------------
 
-        static IEnumerable<SphereCollider> Colliders() => Live().SelectMany(g => g.components.OfType<SphereCollider>()).Where(c => c.enabled).ToList();
+        static IEnumerable<SphereCollider> Colliders() => Components<SphereCollider>().Where(c => c.enabled).ToList();
 
         // Sweeps along z, so colliders far apart on it (bolts that flew on) are not paired.
         static void PhysicsStep()

@@ -31,8 +31,7 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target) { }
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) => Engine.Clone(original, position, rotation);
 
-        public static T FindObjectOfType<T>() where T : Object =>
-            Engine.Live().SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => Engine.Components<T>().FirstOrDefault();
     }
 
     public class GameObject : Object
