@@ -25,6 +25,10 @@ public class AdsManager : MonoBehaviour, IUnityAdsListener
         }
         
     }
+    void OnDestroy()
+    {
+        Advertisement.RemoveListener(this);
+    }
     public void InitializeAds()
     {
         Advertisement.Initialize(gameId, testMode);
@@ -188,9 +192,10 @@ public class AdsManager : MonoBehaviour, IUnityAdsListener
 
                 manager.FillHealth();
             }
-            
-            // Runs for every finished placement, so a finished rewarded video calls Resume twice.
-            manager.Resume();
+            else
+            {
+                manager.Resume();
+            }
         }
         else if (showResult == ShowResult.Skipped)
         {

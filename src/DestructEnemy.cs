@@ -105,12 +105,13 @@ public class DestructEnemy : MonoBehaviour
             destroy = true;
         }
 
-        // Runs every step; Destroy takes effect after the frame, so FinalBurst is called once
-        // here.
+        // Destroy takes effect after the frame, so this script is switched off to keep later
+        // physics steps of the same frame from calling FinalBurst again.
         if (health <= 0)
         {
             FinalBurst();
             Destroy(this.gameObject);
+            enabled = false;
         }
 
         if (fire == true)

@@ -52,8 +52,8 @@ public class EnemyStage2 : MonoBehaviour
         {
             transform.Translate(Vector3.right * Time.fixedDeltaTime * enemySpeed, Space.World);
 
-            // Bounces back on x 2 or y -2; there is no check on the negative x side.
-            if (transform.position.x >= 2 || transform.position.y <= -2)
+            // Bounces back on x 2 or x -2.
+            if (transform.position.x >= 2 || transform.position.x <= -2)
             {
                 enemySpeed = -enemySpeed;
             }

@@ -24,10 +24,11 @@ public class FighterMove : MonoBehaviour
 
     void FixedUpdate()
     {
-        // Fires every step once 2 seconds have passed, since shootTime is never reset.
+        // Fires once every 2 seconds while inside the band.
         if (Time.time - shootTime > 2f && turn == false)
         {
             EnemyShoot();
+            shootTime = Time.time;
         }
 
         // Outside the band z 8 to 40 the fighter flips around; inside it flies straight and

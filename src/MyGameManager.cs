@@ -83,9 +83,8 @@ public class MyGameManager : MonoBehaviour
         {
             if (nameInput.GetComponent<Text>().text != "")
             {
-                // This renames the manager's GameObject; playerName, which Pause saves and the
-                // leaderboard reads, is left unchanged.
-                this.name = nameInput.GetComponent<Text>().text;
+                // playerName is what Pause saves and the leaderboard reads.
+                playerName = nameInput.GetComponent<Text>().text;
             }
         }
 
@@ -173,6 +172,8 @@ public class MyGameManager : MonoBehaviour
                 spawnerScript.waveNumber = 1;
                 com.brirevio.sdk.BrirevioSDK.GetInstance().InterstitialAd();
                 AdStart = false;
+                // The interstitial gives no callback, so play resumes here.
+                Resume();
             }
         }
 
@@ -253,6 +254,11 @@ public class MyGameManager : MonoBehaviour
                         Pause();
                         adManager.GetComponent<BrirevioSDKDemo>().VideoAd();
                     }
+                    else
+                    {
+                        // No ad follows to resume play.
+                        Resume();
+                    }
                     levelUp = false;
                 }
                 // Runs on every step the score is 50, whether or not levelUp was set.
@@ -294,6 +300,10 @@ public class MyGameManager : MonoBehaviour
                         AdStart = false;
                         Pause();
                         adManager.GetComponent<BrirevioSDKDemo>().VideoAd();
+                    }
+                    else
+                    {
+                        Resume();
                     }
                 }
                 break;
@@ -339,8 +349,8 @@ public class MyGameManager : MonoBehaviour
                 }
                 break;
 
-            // When the ad already ran, Resume reloads the saved score plus 5 (e.g. saved 250 gives
-            // 255), so the score leaves this case on the next step.
+            // When the ad already ran and play is still paused, Resume reloads the saved score plus 5
+            // (e.g. saved 250 gives 255), so the score leaves this case on the next step.
             case 250:
                 if (AdStart)
                 {
@@ -350,7 +360,7 @@ public class MyGameManager : MonoBehaviour
               
                   adManager.GetComponent<BrirevioSDKDemo>().VideoAd();
                 }
-                else
+                else if (!spawnerScript.enabled)
                 {
                     Resume();
                 }
@@ -372,7 +382,7 @@ public class MyGameManager : MonoBehaviour
                     Pause();
                   adManager.GetComponent<BrirevioSDKDemo>().VideoAd();
                 }
-                else
+                else if (!spawnerScript.enabled)
                 {
                     Resume();
                 }

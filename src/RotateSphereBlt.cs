@@ -34,12 +34,13 @@ public class RotateSphereBlt : MonoBehaviour
     }
 
     private void OnCollisionEnter(Collision collision)
-    {manager.health-=10;
+    {
         if (collision.gameObject.GetComponent<TestPlayerMove>()!= null)
         {
+            manager.health-=10;
             Handheld.Vibrate();
+            collision.gameObject.GetComponent<TestPlayerMove>().FlickerRed();
         }
-        collision.gameObject.GetComponent<TestPlayerMove>().FlickerRed();
         GameObject.FindGameObjectWithTag("manager").GetComponent<MyGameManager>().Shake();
         Destroy(this.gameObject);
     }

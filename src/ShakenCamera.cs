@@ -13,21 +13,20 @@ public class ShakenCamera : MonoBehaviour
     {
         if (shakeCam == true)
         {
-            // All 24 offsets run in one step; the coroutine does not delay them, and an even count
-            // makes them cancel.
-            for(int I = 0; I < 24; I++)
-            {
-                Shake();
-                shake = -shake;
-                StartCoroutine(PauseAwhile(t));
-            }
+            StartCoroutine(PauseAwhile(t));
             shakeCam = false;
         }
     }
 
     IEnumerator PauseAwhile( float t)
     {
-        yield return new WaitForFixedUpdate();
+        // One of the 24 offsets a physics step; an even count brings the camera back where it was.
+        for(int I = 0; I < 24; I++)
+        {
+            Shake();
+            shake = -shake;
+            yield return new WaitForFixedUpdate();
+        }
     }
 
     void Shake()

@@ -55,10 +55,9 @@ using UnityEngine;
         {
             verticalSpeed = -verticalSpeed;
         }
-        else
+        else if (n >= succession)
         {
-            // Whenever y is inside ±3, the original gap is restored, which overrides the burst
-            // interval set above.
+            // Once the burst is over and y is inside ±3, the original gap is restored.
             timeBtwnEnemies = firsttimebetwweneenemies;
         }
 

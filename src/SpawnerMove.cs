@@ -19,11 +19,10 @@ public class SpawnerMove : MonoBehaviour
         transform.Translate(Vector3.up * speedUp, Space.World);
         transform.Translate(Vector3.right * speed, Space.World);
 
-        // At the x edge a new magnitude of 0.5 to 1.5 is picked with the same sign, then the sign
-        // is flipped.
+        // At the x edge a new magnitude of 0.5 to 1.5 is picked, pointing back inside.
         if (transform.position.x >= 12 || transform.position.x <= -12)
         {
-            if (speed > 0)
+            if (transform.position.x >= 12)
             {
                 speed = Random.Range(0.5f, 1.5f);
             }

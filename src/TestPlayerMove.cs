@@ -79,7 +79,7 @@ public class TestPlayerMove : MonoBehaviour
                 Vector2 touchDeltaPosition = Input.GetTouch(0).deltaPosition;
                 // The 0.75 factor makes dragging slower than MachineGunShoot's.
                 transform.Translate(touchDeltaPosition.x * Time.fixedDeltaTime * speed*0.75f, touchDeltaPosition.y * Time.fixedDeltaTime * speed*0.75f, 0);
-                transform.position = new Vector3(Mathf.Clamp(transform.position.x, -playerClapm, playerClapm), Mathf.Clamp(transform.position.y, -playerClapm, playerClapm), 0);
+                transform.position = new Vector3(Mathf.Clamp(transform.position.x, -playerClapm, playerClapm), Mathf.Clamp(transform.position.y, -playerVerticalClamp, playerVerticalClamp), 0);
 
                 
                 // Roll is set, not accumulated, from drag as a fraction of screen width. For
@@ -99,14 +99,17 @@ public class TestPlayerMove : MonoBehaviour
         // Requires a FlashingLight component on pointLight.
         pointLight.GetComponent<FlashingLight>().enabled = true;
     }
-    public void Shudder()
+    /// <summary>
+    /// A coroutine: each position is held for 0.5 s before the next.
+    /// </summary>
+    public IEnumerator Shudder()
     { Vector3 var = transform.position;
-        // StartCoroutine does not block, so every position change happens in the same frame.
         for (int i = 0; i < 6; i++) {
 
             transform.position = var+Vector3.right;
-            StartCoroutine(Hold(0.5f));
+            yield return Hold(0.5f);
             transform.position = var+ Vector3.left;
+            yield return Hold(0.5f);
         }
         transform.position = var;
     }

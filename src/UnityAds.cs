@@ -40,8 +40,7 @@ public class UnityAds : MonoBehaviour
             yield return new WaitForSeconds(30f);
         }
 
-        // Passes the rewarded placement id to the banner API.
-        Advertisement.Banner.Show(myPlacementId);
+        Advertisement.Banner.Show(placementId);
     }
 
     /// <summary>
@@ -61,7 +60,7 @@ public class UnityAds : MonoBehaviour
     {
         {
             // Check if UnityAds ready before calling Show method:
-            if (Advertisement.IsReady())
+            if (Advertisement.IsReady(intPlacementId))
             {
                 Advertisement.Show(intPlacementId);
             }

@@ -34,10 +34,10 @@ using UnityEngine.UI;
 
 
         // Update is called once per frame
-        void FixedUpdate()
+        void Update()
         { slider.value = health;
-        t += Time.fixedDeltaTime;
-        // One character is appended roughly every 0.1 s of physics time. Resetting t only when a
+        t += Time.deltaTime;
+        // One character is appended roughly every 0.1 s of game time. Resetting t only when a
         // character is added lets t keep growing after the last one.
         if (t > 0.1f)
         {
@@ -53,7 +53,7 @@ using UnityEngine.UI;
             }
         }
         // t is reset to 0 on each typed character, so it passes 3 s only about 3 s after the last
-        // character. From then on, every step clears the text and enables the spawner again.
+        // character. From then on, every frame clears the text and enables the spawner again.
         if (t > 3f)
         {
             WarningText.text = "";
@@ -69,9 +69,9 @@ using UnityEngine.UI;
                 // The drag delta is in screen pixels and is scaled by step time and speed. For
                 // example, 20 px * 0.02 * 10 moves 4 units.
                 transform.Translate(touchDeltaPosition.x * Time.fixedDeltaTime * speed, touchDeltaPosition.y * Time.fixedDeltaTime * speed, 0);
-                // Both axes use playerClapm, and z is forced to 0, which keeps the ship on one
-                // plane.
-                transform.position = new Vector3(Mathf.Clamp(transform.position.x, -playerClapm, playerClapm), Mathf.Clamp(transform.position.y, -playerClapm, playerClapm), 0);
+                // x is clamped to playerClapm, y to playerVerticalClamp, and z is forced to 0, which
+                // keeps the ship on one plane.
+                transform.position = new Vector3(Mathf.Clamp(transform.position.x, -playerClapm, playerClapm), Mathf.Clamp(transform.position.y, -playerVerticalClamp, playerVerticalClamp), 0);
 
             }
         }

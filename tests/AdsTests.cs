@@ -1,3 +1,5 @@
+using System.Linq;
+using Java;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
@@ -17,7 +19,9 @@ public class AdsTests : GameTest
     public void AFinishedRewardedVideoResumesWithAFullShield()
     {
         SaveRunAt(20);
+        int banners = AndroidLog.calls.Count(c => c == "bannerAd shown");
         Do("click ShowRewardedVideo");
+        Assert.Equal(banners + 1, AndroidLog.calls.Count(c => c == "bannerAd shown"));
         Assert.Contains("[Unity Ads] showing rewardedVideo", Log);
         Assert.False(scene.nameScreen.gameObject.activeSelf || manager.HighScoreManager.activeSelf);
         Assert.Equal((25, 100), (manager.score, manager.health));
@@ -64,7 +68,7 @@ public class AdsTests : GameTest
     {
         Place<UnityAds>(Vector3.zero);
         Frame();
-        int banner = Log.IndexOf("banner banner"), video = Log.IndexOf("showing rewardedVideo"), again = Log.IndexOf("banner rewardedVideo");
+        int banner = Log.IndexOf("banner banner"), video = Log.IndexOf("showing rewardedVideo"), again = Log.IndexOf("banner banner", banner + 1);
         Assert.True(banner >= 0 && banner < video && video < again);
         Object.FindObjectOfType<UnityAds>().ShowInterstitialAd();
         Assert.Contains("[Unity Ads] showing video", Log);

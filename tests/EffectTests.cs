@@ -20,6 +20,9 @@ public class EffectTests : GameTest
         Assert.Equal(-1f, wanderer.speed);
         Run(0.5f);
         Assert.Equal(1, Count("Rock"));
+        var burst = Place<SpawnPointRotate>(Vector3.zero, s => { s.rock = scene.prefabs["Rock1"]; s.t = 0; s.timeBtwnEnemies = 0.5f; s.succession = 3; s.interval = 0.1f; });
+        Run(0.8f);
+        Assert.Equal(3, burst.n);
 
         var rising = Place<SpeedSpawn>(new Vector3(0, 1.995f, 0), s => s.speedCube = scene.prefabs["Rock2"]);
         var sideways = Place<SpeedXSpawn>(new Vector3(2.995f, 0, 0), s => s.speedCube = scene.prefabs["Rock2"]);
@@ -107,12 +110,18 @@ public class EffectTests : GameTest
     {
         var camera = Place<ShakenCamera>(new Vector3(1, 2, 3));
         camera.StartShake();
-        Frame();
-        Assert.Equal((new Vector3(1, 2, 3), false), (camera.transform.position, camera.shakeCam));
+        Run(0.04f);
+        Assert.Equal((new Vector3(1.5f, 2, 3), false), (camera.transform.position, camera.shakeCam));
+        Run(0.5f);
+        Assert.Equal(new Vector3(1, 2, 3), camera.transform.position);
 
         Do("click skip", "drag 30 0");
         Vector3 before = scene.player.transform.position;
-        scene.playerMove.Shudder();
+        scene.playerMove.StartCoroutine(scene.playerMove.Shudder());
+        Assert.Equal(before + Vector3.right, scene.player.transform.position);
+        Run(0.5f);
+        Assert.Equal(before + Vector3.left, scene.player.transform.position);
+        Run(5.5f);
         Assert.Equal(before, scene.player.transform.position);
 
         var effect = Place<CFX_AutoStopLoopedEffect>(Vector3.zero, e => { e.effectDuration = 0.1f; e.gameObject.AddComponent<CFX_Demo_Translate>(); });

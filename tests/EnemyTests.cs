@@ -102,6 +102,11 @@ public class EnemyTests : GameTest
         Run(2.5f);
         Assert.Equal(90, manager.health);
         Assert.Equal(15, scene.playerMove.pointLight.GetComponent<Light>().intensity);
+        Spawn("SphereBolt", new Vector3(0, 0, 10));
+        Spawn("Rock1", new Vector3(0, 0, 10));
+        Frame();
+        Assert.Equal((90, 0), (manager.health, Count("enemyLaser")));
+        Assert.Empty(Engine.Errors);
 
         var muzzle = Place<EnemeyMuzzle>(new Vector3(0, 0, 30), m => m.laserbeamEnemy = scene.prefabs["EnemyLaser"]);
         Run(3.05f);
@@ -118,7 +123,7 @@ public class EnemyTests : GameTest
         Run(1.9f);
         Assert.Equal(0, Count("enemyLaser"));
         Run(0.2f);
-        Assert.True(Count("enemyLaser") >= 3);
+        Assert.Equal(1, Count("enemyLaser"));
         Assert.True(fighter != null);
         Spawn("Rock1", fighter.transform.position);
         Frame();
@@ -154,7 +159,7 @@ public class EnemyTests : GameTest
         Assert.True(ship.Spawner.activeSelf);
 
         Do("drag 20 400");
-        Near(new Vector3(4, 20, 0), ship.transform.position);
+        Near(new Vector3(4, 5, 0), ship.transform.position);
         ship.TakeDamage();
         Frame();
         Assert.Equal(95f, ship.slider.value);
@@ -175,6 +180,9 @@ public class EnemyTests : GameTest
         Frame();
         Assert.Equal(80, ship.health);
         Assert.True(manager.GetComponent<AudioSource>().isPlaying);
+        var strafer = Place<EnemyStage2>(new Vector3(0, 5, 10), e => e.enemySpeed = -20);
+        Run(0.5f);
+        Assert.InRange(strafer.transform.position.x, -2.4f, 2.4f);
 
         var rock = Place<RockTotate>(new Vector3(0, 0, 5), r => r.fwdSpeed = -100);
         rock.gameObject.AddComponent<SphereCollider>();

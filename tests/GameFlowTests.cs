@@ -76,7 +76,7 @@ public class GameFlowTests : GameTest
         Assert.InRange(scene.player.transform.position.x, 16.19f, 16.21f);
         Assert.InRange(scene.player.transform.eulerAngles.z, 9.99f, 10.01f);
         Do("drag 300 -400");
-        Assert.Equal(new Vector3(20, -20, 0), scene.player.transform.position);
+        Assert.Equal(new Vector3(20, -5, 0), scene.player.transform.position);
     }
 
     [Fact]
@@ -169,8 +169,20 @@ public class GameFlowTests : GameTest
         scene.spawner.n = 6;
         manager.score = 351;
         Frame();
-        Assert.Equal((6, 7, 361), (manager.level, scene.spawner.n, manager.score));
+        Assert.Equal((6, 7, 366), (manager.level, scene.spawner.n, manager.score));
         Assert.Contains("interstitialAd shown", AndroidLog.calls);
+        Assert.True(scene.spawner.enabled);
+
+        manager.score = 150;
+        Frame();
+        manager.score = 250;
+        Run(0.1f);
+        manager.TakeDamage(30);
+        Frame();
+        Assert.Equal((255, 70), (manager.score, manager.health));
+        manager.score = 250;
+        Frame();
+        Assert.Equal(250, manager.score);
     }
 
     [Fact]

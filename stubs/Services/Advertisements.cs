@@ -31,6 +31,7 @@ namespace UnityEngine.Advertisements
         public static bool IsReady() => isInitialized;
         public static bool IsReady(string placementId) => isInitialized;
         public static void AddListener(IUnityAdsListener listener) => listeners.Add(listener);
+        public static void RemoveListener(IUnityAdsListener listener) => listeners.Remove(listener);
 
         public static void Show(string placementId)
         {

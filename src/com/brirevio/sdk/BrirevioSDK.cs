@@ -169,12 +169,13 @@ namespace com.brirevio.sdk {
         }
 
         public void ShareToShow(string shareID, IShareUiListener iShareUiListener) {
-            // Unlike Init, this activity reference is not disposed.
-            AndroidJavaObject context = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
-            sdkObj.Call("ShareToShow", context, shareID, new IShareUiListener(
-                () => queue.Enqueue(() => iShareUiListener.onSucceedAction()),
-                paramString => queue.Enqueue(() => iShareUiListener.onFailedAction(paramString))
-            ));
+            // As in Init, the activity reference is disposed after the call.
+            using (AndroidJavaObject context = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity")) {
+                sdkObj.Call("ShareToShow", context, shareID, new IShareUiListener(
+                    () => queue.Enqueue(() => iShareUiListener.onSucceedAction()),
+                    paramString => queue.Enqueue(() => iShareUiListener.onFailedAction(paramString))
+                ));
+            }
         }
 
         /// <summary>

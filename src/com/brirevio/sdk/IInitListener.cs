@@ -62,9 +62,12 @@ namespace com.brirevio.sdk
                 int size = list.Call<int>("size");
                 for (int i = 0; i < size; i++)
                 {
-                    AndroidJavaObject item = list.Call<AndroidJavaObject>("get", i);
-                    result.Add(LeaderboardScore.FromJavaObject(item));
+                    using (AndroidJavaObject item = list.Call<AndroidJavaObject>("get", i))
+                    {
+                        result.Add(LeaderboardScore.FromJavaObject(item));
+                    }
                 }
+                list.Dispose();
                 onSuccessAction(result);
             }
         }
