@@ -80,7 +80,6 @@ public class HighScore : MonoBehaviour
             // Request and wait for the desired page.
             yield return www.SendWebRequest();
             highScores = www.downloadHandler.text;
-            string[] test = highScores.Split('|');
         }
     }
     
@@ -101,8 +100,6 @@ public class HighScore : MonoBehaviour
             userName = "飞行员";
         }
         Score = manager.score;
-
-        Score = manager.GetComponent<MyGameManager>().score;
         AddNewHighscore(userName, Score);
     }
     

@@ -13,8 +13,8 @@ public class MStrageting : MonoBehaviour
     void Update()
     {
         // Aim is recomputed each frame and also handed to spawned bullets as their direction.
-        Aim = (target.transform.position - this.transform.transform.position);
-        this.transform.rotation = this.transform.rotation = Quaternion.LookRotation(Aim);
+        Aim = (target.transform.position - this.transform.position);
+        this.transform.rotation = Quaternion.LookRotation(Aim);
     }
     void FixedUpdate()
     {

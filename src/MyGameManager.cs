@@ -132,7 +132,6 @@ public class MyGameManager : MonoBehaviour
             {
                 finalExplosion.SetActive(true);
             }
-            adManager.GetComponent<BrirevioSDKDemo>();
             spawner.GetComponent<SpawnerRockScript>().enabled = false;
 
             instructionTxt.text = "最熟练的飞行员: ";
@@ -190,21 +189,21 @@ public class MyGameManager : MonoBehaviour
         {
             case 0:
                 level = 1;
-                spawnerScript.n = Random.Range(0, 3); ;
+                spawnerScript.n = Random.Range(0, 3);
                 spawnerScript.timeBtwnSpawns = 0.5f;
                 break;
             case 1:
                 level = 1;
-                spawnerScript.n = Random.Range(0, 3); ;
+                spawnerScript.n = Random.Range(0, 3);
                 break;
             case 2:
-                spawnerScript.n = Random.Range(0, 3); ;
+                spawnerScript.n = Random.Range(0, 3);
                 break;
             case 3:
-                spawnerScript.n = Random.Range(0, 3); ;
+                spawnerScript.n = Random.Range(0, 3);
                 break;
             case 4:
-                spawnerScript.n = Random.Range(0, 3); ;
+                spawnerScript.n = Random.Range(0, 3);
                 break;
             case 5:
                 foreach (GameObject g in GameObject.FindGameObjectsWithTag("Rock"))
@@ -447,8 +446,6 @@ public class MyGameManager : MonoBehaviour
         PlayerPrefs.SetInt("n", spawnerScript.n);
         PlayerPrefs.SetFloat("t", spawnerScript.timeBtwnSpawns);
         PlayerPrefs.SetString("name", playerName);
-        // Repeats the write above; the stored value is the same.
-        PlayerPrefs.SetInt("health", health);
         backGroundMusic.Pause();
         foreach (GameObject g in GameObject.FindGameObjectsWithTag("Enemy"))
         {

@@ -85,7 +85,7 @@ public class ReturningT_Fighter : MonoBehaviour
         if (collision.gameObject.tag == "laserbolt")
         {
             // A kill is worth 5 points. The explosion is removed after 1 s.
-            manager.GetComponent<MyGameManager>().score += 5;
+            manager.score += 5;
             Destroy(Instantiate(explosion,transform.position,Quaternion.identity),1f);
             Destroy(this.gameObject);
         }

@@ -7,7 +7,6 @@ public class ShakenCamera : MonoBehaviour
     public float t = 0.1f;
     public Vector3 shake = new Vector3(0.5f, 0, 0);
     public bool shakeCam = false;
-    float g;
 
     void FixedUpdate()
     {
