@@ -236,9 +236,9 @@ public class BrirevioSDKDemo : MonoBehaviour
         BrirevioSDK.GetInstance().MoreGame();
     }
 
-    private void IncreaseGolds(int num, String reason)
+    private void IncreaseGolds(int amount, String reason)
     {
-        PlayerPrefs.SetInt("golds", PlayerPrefs.GetInt("golds", 0) + num);
+        PlayerPrefs.SetInt("golds", PlayerPrefs.GetInt("golds", 0) + amount);
     }
 
     public void ProductIdEndEdit(string productId)

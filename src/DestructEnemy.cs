@@ -136,10 +136,10 @@ public class DestructEnemy : MonoBehaviour
         }
     }
 
-    void OnTriggerEnter(Collider colider)
+    void OnTriggerEnter(Collider other)
     {
         //when bullet hit enemy will loose helath and emit particals
-        if (colider.gameObject.tag == "laserbolt")
+        if (other.gameObject.tag == "laserbolt")
         {
             // With damege 1 and health 100, 100 hits kill; engines go at hits 30 and 60.
             health -= damege;

@@ -22,12 +22,12 @@ public class MStrageting : MonoBehaviour
         // Fires every 3 seconds; t is public, so a starting value shifts the first shot.
         if (t > 3)
         {
-            var Laserp = Instantiate(Laser, transform.position, transform.rotation);
-            if (Laserp.GetComponent<RotateSphereBlt>() != null)
+            var bolt = Instantiate(Laser, transform.position, transform.rotation);
+            if (bolt.GetComponent<RotateSphereBlt>() != null)
             {
                 // Only bullets with RotateSphereBlt get a travel direction; others keep their own
                 // movement.
-                Laserp.GetComponent<RotateSphereBlt>().move_dir = Aim;
+                bolt.GetComponent<RotateSphereBlt>().move_dir = Aim;
             }
             t = 0;
         }

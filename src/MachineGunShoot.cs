@@ -94,7 +94,7 @@ using UnityEngine.UI;
     }
 
     /// <summary>
-    /// Restarts the typewriter. Message must be set before FixedUpdate next indexes it.
+    /// Restarts the typewriter. Message must be set before Update next indexes it.
     /// </summary>
     public void TypeMsg(string msg)
     {

@@ -414,9 +414,9 @@ public class MyGameManager : MonoBehaviour
     /// <summary>
     /// No floor at zero; FixedUpdate treats any value at or below zero as game over.
     /// </summary>
-    public void TakeDamage(int d)
+    public void TakeDamage(int damage)
     {
-        health = health - d;
+        health = health - damage;
     }
 
     // Shake Camera

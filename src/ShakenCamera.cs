@@ -20,7 +20,7 @@ public class ShakenCamera : MonoBehaviour
     IEnumerator PauseAwhile( float t)
     {
         // One of the 24 offsets a physics step; an even count brings the camera back where it was.
-        for(int I = 0; I < 24; I++)
+        for(int i = 0; i < 24; i++)
         {
             Shake();
             shake = -shake;

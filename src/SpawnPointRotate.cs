@@ -16,14 +16,14 @@ using UnityEngine;
         public float largerEnemy=1, smallerEnemy=8;
         public GameObject rock; public int succession=1;
         public int n=0;
-        float firsttimebetwweneenemies;
+        float firstTimeBtwnEnemies;
         Vector3 offSet;
 
         // Start is called before the first frame update
         void Start()
         {
         // Remembers the configured gap so it can be restored after a burst.
-        firsttimebetwweneenemies = timeBtwnEnemies;
+        firstTimeBtwnEnemies = timeBtwnEnemies;
         }
 
         // Update is called once per frame
@@ -58,7 +58,7 @@ using UnityEngine;
         else if (n >= succession)
         {
             // Once the burst is over and y is inside ±3, the original gap is restored.
-            timeBtwnEnemies = firsttimebetwweneenemies;
+            timeBtwnEnemies = firstTimeBtwnEnemies;
         }
 
         transform.Translate(Vector3.left* Time.deltaTime * speed, 0);

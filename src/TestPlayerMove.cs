@@ -103,15 +103,15 @@ public class TestPlayerMove : MonoBehaviour
     /// A coroutine: each position is held for 0.5 s before the next.
     /// </summary>
     public IEnumerator Shudder()
-    { Vector3 var = transform.position;
+    { Vector3 startPosition = transform.position;
         for (int i = 0; i < 6; i++) {
 
-            transform.position = var+Vector3.right;
+            transform.position = startPosition+Vector3.right;
             yield return Hold(0.5f);
-            transform.position = var+ Vector3.left;
+            transform.position = startPosition+ Vector3.left;
             yield return Hold(0.5f);
         }
-        transform.position = var;
+        transform.position = startPosition;
     }
 
     public void ContinueAfterVideo()
