@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-/// <summary>J13 and J14: the Unity Ads manager and the automatic ads.</summary>
+/// <summary>The Unity Ads manager and the automatic ads.</summary>
 public class AdsTests : GameTest
 {
     void SaveRunAt(int score)

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J20 and J21: the spawners, the speed effect, lights, blinking text and moving effects.</summary>
+/// <summary>The spawners, the speed effect, lights, blinking text and moving effects.</summary>
 public class EffectTests : GameTest
 {
     [Fact]

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J8: enemy ships and their fire, in the started game, and against MachineGunShoot's ship.</summary>
+/// <summary>Enemy ships and their fire, in the started game, and against MachineGunShoot's ship.</summary>
 public class EnemyTests : GameTest
 {
     static int Explosions => Engine.Components<ParticleSystem>().Count(p => p.name == "Explosion(Clone)");

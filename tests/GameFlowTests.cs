@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J1 to J7, J9, J11, J12 and J15: the game as a player runs it through the example scene.</summary>
+/// <summary>The game as a player runs it through the example scene.</summary>
 public class GameFlowTests : GameTest
 {
     [Fact]

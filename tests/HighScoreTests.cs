@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J10: the shared high-score list, against the stand-in leaderboard server.</summary>
+/// <summary>The shared high-score list, against the stand-in leaderboard server.</summary>
 public class HighScoreTests : GameTest
 {
     void GameOver(string pilot, int score)

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using JavaSdk = Java.com.brirevio.sdk.BrirevioSDK;
 
-/// <summary>J16 to J18: the SDK demo's buttons, the C# bridge to the Android side, reports and extras.</summary>
+/// <summary>The SDK demo's buttons, the C# bridge to the Android side, reports and extras.</summary>
 public class SdkTests : GameTest
 {
     [Fact]
